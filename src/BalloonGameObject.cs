@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/**
+ * BalloonGameObject.
+ */
+public class BalloonGameObject : SpineGameObject
+{
+    
+}

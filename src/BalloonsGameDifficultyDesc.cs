@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/**
+ * BalloonsGameDifficultyDesc.
+ */
+public class BalloonsGameDifficultyDesc : GameDifficultyDesc
+{
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/**
+ * BombsGameDifficultyDesc.
+ */
+public class BombsGameDifficultyDesc : InfiniteGameDifficultyDesc
+{
+}

@@ -1,0 +1,1 @@
+public delegate double EaseDelegate(double t, double b, double c, double d);

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Torch using only shared Spine game object behaviour.
+/// </summary>
+public class TorchGameObject : SpineGameObject
+{
+}
