@@ -45,7 +45,7 @@ public class CocoonsGameController : FiniteGameController
         this.cooconsSide *= -1;
 
         // reset timers
-        CancelInvoke("ShowResetButton");
+        CancelInvoke("ShowRepeatButton");
 
         // configure game again
         Invoke("Setup", this.showRepeatButtonDelay);

@@ -38,6 +38,7 @@ public class GameGUIController : MonoBehaviour
     
     // Reference dependent objects
     protected GameController gameController;
+    protected float startTime;
     
     /**
      * On awake.
@@ -67,6 +68,10 @@ public class GameGUIController : MonoBehaviour
     	
     	// Back
     	settingsScreen.OnConfirm.AddListener (new UnityEngine.Events.UnityAction(Resume));
+
+    	// Each play reaches the journal when the player quits it.
+    	startTime = Time.time;
+    	onQuitGame.AddListener (new UnityEngine.Events.UnityAction(RecordPlay));
 
         // Set preferences
         SetCursorType(GameManager.GetProfile().GetGamePreferences().GetCursorType());
@@ -121,6 +126,19 @@ public class GameGUIController : MonoBehaviour
     	SceneManager.LoadScene ("GameListScene");
     }
     
+    /**
+     * Record the play in the journal: profile, game, difficulty, seconds played and score.
+     */
+    private void RecordPlay ()
+    {
+        GameJournalRecord record = GameJournalRecordRepository.GetInstance().New();
+        record.SetProfile(GameManager.GetProfile());
+        record.SetGame(GameManager.GetGame());
+        record.SetDifficultyLevel(gameController.GetDifficulty().GetId());
+        record.SetDuration((int) (Time.time - startTime));
+        record.SetScore(gameController.GetScore());
+    }
+
     /**
      * Show settings.
      */

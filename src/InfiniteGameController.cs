@@ -29,6 +29,11 @@ public class InfiniteGameController : GameController {
   protected virtual void CreateObject () {
     this.poolingMixer.GetObject();
   }
+
+  public override void OnObjectFinished (GameObject gameObject) {
+    base.OnObjectFinished(gameObject);
+    this.poolingMixer.ReleaseObject(gameObject);
+  }
   
   /// <summary>
   /// The cast throws if the difficulty component is not an InfiniteGameDifficultyDesc.

@@ -92,11 +92,11 @@ public class ScrollbarAdvanced : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Spacing between stops, 1/(pages - 1): 5 pages give 0.25. Needs pages of at least 2.
+	/// Spacing between stops, 1/(pages - 1): 5 pages give 0.25. A single page has its one stop at 0.
 	/// </summary>
 	protected float GetDistancePerPage()
 	{
-		return 1f / (pages - 1);
+		return 1f / Mathf.Max(pages - 1, 1);
 	}
 
 	/// <summary>
