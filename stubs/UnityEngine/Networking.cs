@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine.Networking): UnityWebRequest as a real HTTP GET (honours http_proxy).
 using System;
 using System.Collections.Generic;
+using System.Net;
 using System.Net.Http;
 using System.Threading.Tasks;
 
@@ -10,7 +11,13 @@ namespace UnityEngine.Networking {
   }
 
   public class UnityWebRequest {
-    static readonly HttpClient client = new HttpClient(new SocketsHttpHandler()) { Timeout = TimeSpan.FromSeconds(10) };
+    /// <summary>A client for each request, so the http_proxy setting in force at Send is used.</summary>
+    static HttpClient Client() {
+      string proxy = Environment.GetEnvironmentVariable("http_proxy");
+      var handler = new SocketsHttpHandler { UseProxy = !string.IsNullOrEmpty(proxy) };
+      if (handler.UseProxy) handler.Proxy = new WebProxy(proxy);
+      return new HttpClient(handler) { Timeout = TimeSpan.FromSeconds(10) };
+    }
 
     readonly string url;
     readonly Dictionary<string, string> headers = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
@@ -30,6 +37,7 @@ namespace UnityEngine.Networking {
     public object Send() {
       Task.Run(async () => {
         try {
+          using var client = Client();
           using var response = await client.GetAsync(url);
           responseCode = (long)response.StatusCode;
           foreach (var h in response.Headers) headers[h.Key] = string.Join(", ", h.Value);
