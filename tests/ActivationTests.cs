@@ -130,25 +130,9 @@ public class ActivationTests
         Assert.Equal(new[] { "Cocoons", "HungryFish", "Suns" }, GameRepository.GetInstance().FindAll()
             .Where(ProductManager.IsFullGameAvailable).Select(g => g.GetId()).OrderBy(id => id));
 
-        GameObject root = Kit.Scene();
-        GameListScreenGUIController list = Kit.Go("List", root).AddComponent<GameListScreenGUIController>();
-        GameVideoPreviewWindow window = list.gameVideoPreviewWindow = Kit.Window<GameVideoPreviewWindow>(root);
-        window.gameTitleHeader = Kit.Text(window.gameObject);
-        window.playVideo = window.gameObject.AddComponent<PlayVideo>();
-        window.playVideo.audioSource = window.gameObject.AddComponent<AudioSource>();
-        window.playVideo.rawImage = Kit.Add<RawImage>(window.gameObject);
-        list.exitButton = Kit.Button(root, "Exit");
-        GameObject panel = list.categoryPanelPattern = Kit.Go("Panel", root);
-        panel.AddComponent<RectTransform>();
-        panel.AddComponent<CategoryPanel>().categoryTitle = Kit.Text(panel);
-        GameThumb thumb = Kit.Widget<GUIButtonWidget>(root, "Thumb").gameObject.AddComponent<GameThumb>();
-        list.gameThumbPattern = thumb.gameObject;
-        thumb.gameObject.AddComponent<RectTransform>();
-        thumb.gameTitle = Kit.Text(thumb.gameObject);
-        thumb.gameThumb = Kit.Add<Image>(thumb.gameObject);
-        thumb.gameMovie = Kit.Add<Image>(thumb.gameObject);
-        list.scrollView = Kit.Scroll(root, false);
-        Kit.Run(root);
+        GameListScreenGUIController list = Kit.GameList();
+        GameVideoPreviewWindow window = list.gameVideoPreviewWindow;
+        Kit.Run(list.transform.parent.gameObject);
 
         GameThumb[] thumbs = list.scrollView.content.GetComponentsInChildren<GameThumb>(true);
         Assert.Equal(21, thumbs.Length);

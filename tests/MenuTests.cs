@@ -70,24 +70,8 @@ public class MenuTests
 
     static GameListScreenGUIController GameList()
     {
-        GameObject root = Kit.Scene();
-        GameListScreenGUIController c = Kit.Add<GameListScreenGUIController>(root);
-        c.gameVideoPreviewWindow = Kit.Window<GameVideoPreviewWindow>(root);
-        c.exitButton = Kit.Button(root, "Exit");
-        c.scrollView = Kit.Scroll(root, false);
-        c.scrollView.verticalScrollbar.value = 1f;
-        CategoryPanel panel = Kit.Add<CategoryPanel>(root, "PanelPattern");
-        panel.gameObject.AddComponent<RectTransform>();
-        panel.categoryTitle = Kit.Text(panel.gameObject);
-        c.categoryPanelPattern = panel.gameObject;
-        GameObject t = Kit.Button(root, "ThumbPattern").gameObject;
-        t.AddComponent<RectTransform>();
-        GameThumb thumb = t.AddComponent<GameThumb>();
-        thumb.gameTitle = Kit.Text(t);
-        thumb.gameThumb = Kit.Add<Image>(t);
-        thumb.gameMovie = Kit.Add<Image>(t);
-        c.gameThumbPattern = t;
-        Kit.Run(root);
+        GameListScreenGUIController c = Kit.GameList();
+        Kit.Run(c.transform.parent.gameObject);
         Kit.Frames(1);
         return c;
     }
