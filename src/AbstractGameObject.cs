@@ -29,12 +29,17 @@ public class AbstractGameObject : MonoBehaviour {
   /// The tag at Awake, restored by Setup after a finish tagged the object "Finish".
   /// </summary>
   private string setupTag;
+  /// <summary>
+  /// The scale at Awake, restored by Setup: objects reused from a pool come back at their own scale.
+  /// </summary>
+  private Vector3 setupScale;
 
   protected virtual void Awake () {
     inputController = gameObject.GetComponent<ObjectInputController>() ?? gameObject.AddComponent<ObjectInputController>();
     focusable = gameObject.GetComponent<Focusable>();
     collider2D = gameObject.GetComponent<Collider2D>();
     setupTag = gameObject.tag;
+    setupScale = gameObject.transform.localScale;
   }
 
   private void OnEnable () {
@@ -42,12 +47,13 @@ public class AbstractGameObject : MonoBehaviour {
   }
 
   /// <summary>
-  /// Runs on every enable: the object is Ready, untagged from a previous finish and its input
-  /// re-armed with the difficulty's gaze time.
+  /// Runs on every enable: the object is Ready, untagged from a previous finish, back at its own
+  /// scale and its input re-armed with the difficulty's gaze time.
   /// </summary>
   protected virtual void Setup () {
     state = GameObjectState.Ready;
     gameObject.tag = setupTag;
+    gameObject.transform.localScale = setupScale;
     inputController.SetFocusTime(GameDifficultyController.GetInstance().GetDifficulty().GetGazeActivationTime());
     inputController.ResetAndEnable();
   }

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using UnityEngine;
 using SmartLocalization;
 
@@ -14,17 +13,11 @@ public class GameManager {
   protected static Language language;
 
   /// <summary>
-  /// Runs before the first scene's code: creates the data folder and every repository (each
-  /// registers itself as its type's instance), then picks the language from the system settings.
-  /// Calling it again rebuilds everything from scratch.
+  /// Runs before the first scene's code: creates every repository (each registers itself as its
+  /// type's instance), then picks the language from the system settings.
   /// </summary>
   [RuntimeInitializeOnLoadMethod]
   public static void Initialize () {
-    Directory.CreateDirectory(GetApplicationDataPath());
-
-    profile = null;
-    game = null;
-
     new ProfileRepository().Initialize();
     new GamePreferencesRepository().Initialize();
     new GameJournalRecordRepository().Initialize();

@@ -11,13 +11,7 @@ public class InputController : MonoBehaviour {
     instance = this;
   }
 
-  /// <summary>
-  /// The live instance; one is created on a new object when none exists.
-  /// </summary>
   public static InputController GetInstance () {
-    if (!instance) {
-      instance = new GameObject("InputController").AddComponent<InputController>();
-    }
     return instance;
   }
 

@@ -63,11 +63,10 @@ public class ObjectInputController : MonoBehaviour {
       return true;
     }
 
-    Camera mainCamera = Camera.main;
-    if (!objectCollider || !objectCollider.enabled || !mainCamera) {
+    if (!objectCollider || !objectCollider.enabled) {
       return false;
     }
-    Vector3 point = mainCamera.ScreenToWorldPoint(InputController.GetInstance().GetCursorPosition());
+    Vector3 point = Camera.main.ScreenToWorldPoint(InputController.GetInstance().GetCursorPosition());
     return objectCollider.OverlapPoint(point);
   }
 
@@ -118,11 +117,14 @@ public class ObjectInputController : MonoBehaviour {
   }
 
   /// <summary>
-  /// Starts over: no focus, no progress, armed, accepting input.
+  /// Starts over: no focus, no progress, armed, accepting input from the cursor and the gaze.
   /// </summary>
   public void ResetAndEnable () {
     Reset(false);
     hasFocus = false;
     isEnabled = true;
+    if (gazeAware) {
+      gazeAware.enabled = true;
+    }
   }
 }

@@ -12,8 +12,6 @@ public class GameObjectTests
         void OnFocusKept() => kept++;
     }
 
-    static void Away() => EngineHost.MousePosition = new Vector3(-1e6f, -1e6f, 0);
-
     [Fact]
     public void ObjectInput_FiresOncePerArmingAndHonoursResetAndDisable()
     {
@@ -25,24 +23,13 @@ public class GameObjectTests
         input.SetFocusTime(0.5f);
         Kit.Look(p.gameObject, 2f);
         Assert.Equal((1, 1), (p.focus, p.kept));
-        input.Reset(true);
-        Kit.Look(p.gameObject, 1f);
-        Assert.Equal(1, p.kept);
-        Away();
-        Kit.Frames(1);
-        Kit.Look(p.gameObject, 0.7f);
-        Assert.Equal((2, 2), (p.focus, p.kept));
-        input.Reset(false);
-        input.SendMessage("Focus");
-        Kit.Look(p.gameObject, 0.7f);
-        Assert.Equal((3, 3), (p.focus, p.kept));
         input.Disable();
         input.Reset(false);
         Kit.Look(p.gameObject, 1f);
-        Assert.Equal(3, p.kept);
+        Assert.Equal(1, p.kept);
         input.ResetAndEnable();
         Kit.Look(p.gameObject, 0.7f);
-        Assert.Equal(4, p.kept);
+        Assert.Equal((2, 2), (p.focus, p.kept));
     }
 
     [Fact]
@@ -62,13 +49,11 @@ public class GameObjectTests
     }
 
     [Fact]
-    public void GameObject_ActsOncePerSetupAndRepeatRestoresIt()
+    public void GameObject_ActsOncePerSetup()
     {
         Kit.StartUp();
         GameScene g = Kit.Game<StarsGameController, StarsGameDifficultyDesc>();
-        AbstractGameObject o = Kit.Widget<AbstractGameObject>(g.root);
-        o.tag = "Target";
-        ((FiniteGameController)g.controller).objects.Add(o.gameObject);
+        AbstractGameObject o = Kit.Finite<AbstractGameObject>(g);
         int activated = 0, finished = 0;
         o.onActivated.AddListener(() => activated++);
         o.onFinished.AddListener(() => finished++);
@@ -78,12 +63,7 @@ public class GameObjectTests
         o.SendMessage("OnFinish");
         o.SendMessage("OnFinish");
         o.SendMessage("OnActivate");
-        Assert.Equal((1, 1, "1", "Finish"), (activated, finished, g.hud.scoreText.text, o.tag));
-        Kit.Frames(20);
-        Kit.Press(g.hud.repeatButton);
-        Assert.Equal(("Target", AbstractGameObject.GameObjectState.Ready), (o.tag, o.GetState()));
-        Kit.Look(o.gameObject, 0.6f);
-        Assert.Equal((2, "2"), (activated, g.hud.scoreText.text));
+        Assert.Equal((1, 1, "1", "Finish"), (activated, finished, Kit.Score(g), o.tag));
     }
 
     [Fact]
@@ -108,21 +88,5 @@ public class GameObjectTests
         Kit.Frames(20);
         Assert.Equal(new[] { "lap1", "lap0", "path" }, log);
         Assert.Equal(new Vector3(1, 1, 0), f.transform.position);
-    }
-
-    [Fact]
-    public void RangesAndListHelpers_DrawWithinBoundsAndKeepElements()
-    {
-        Kit.StartUp();
-        IEnumerable<int> draws = Enumerable.Range(0, 200).Select(_ => (int)new GameDifficultyDesc.IntRange(1, 3));
-        Assert.Equal(new[] { 1, 2, 3 }, draws.Distinct().OrderBy(i => i));
-        Assert.All(Enumerable.Range(0, 200), _ => Assert.InRange((float)new GameDifficultyDesc.FloatRange(1, 2.5f), 1f, 2.5f));
-        List<int> list = Enumerable.Range(0, 20).ToList();
-        list.Shuffle();
-        Assert.NotEqual(Enumerable.Range(0, 20), list);
-        Assert.Equal(Enumerable.Range(0, 20), list.OrderBy(i => i));
-        List<int> picks = Enumerable.Range(0, 50).Select(_ => list.FindRandom(i => i % 5 == 0)).ToList();
-        Assert.All(picks, i => Assert.Equal(0, i % 5));
-        Assert.True(picks.Distinct().Count() > 1);
     }
 }

@@ -6,39 +6,11 @@ using Xunit;
 
 public class GameTests1
 {
-    static string Score(GameScene g) => g.hud.scoreText.text;
-
-    static bool Repeat(GameScene g) => g.hud.repeatButton.gameObject.activeSelf;
-
-    static T Obj<T>(GameScene g) where T : Component
-    {
-        T o = Kit.Widget<T>(g.root);
-        ((FiniteGameController)g.controller).objects.Add(o.gameObject);
-        return o;
-    }
-
-    static PoolingMixer Mixer<T>(GameScene g) where T : Component
-    {
-        PoolingMixer m = Kit.Go("Pools", g.root).AddComponent<PoolingMixer>();
-        Pooling p = m.gameObject.AddComponent<Pooling>();
-        p.size = 3;
-        p.patternObject = Kit.Widget<T>(m.gameObject).gameObject;
-        p.patternObject.SetActive(false);
-        m.poolings = new[] { p };
-        return m;
-    }
-
     /// <summary>Waits past the longest creation delay; exactly one object is out.</summary>
     static GameObject Spawned(PoolingMixer m)
     {
         Kit.Frames(27);
-        return Kit.Get<GameObject[]>(m.poolings[0], "pool").Single(o => o.activeSelf);
-    }
-
-    static void Spine(GameObject o, string name)
-    {
-        o.GetComponent<SkeletonAnimation>().AnimationState.RaiseEvent(name);
-        Kit.Frames(1);
+        return Kit.Out(m);
     }
 
     /// <summary>The cursor follows a moving object, frame by frame.</summary>
@@ -78,12 +50,13 @@ public class GameTests1
         AstronautGameController c = (AstronautGameController)g.controller;
         c.astronaut = Kit.Widget<AstronautGameObject>(g.root).gameObject;
         c.astronaut.transform.position = Vector3.zero;
-        PoolingMixer m = c.poolingMixer = Mixer<SpaceGameObject>(g);
+        PoolingMixer m = Kit.Mixer(g, Kit.Widget<SpaceGameObject>(null));
         Kit.Run(g.root);
         GameObject a = Spawned(m);
         Kit.Press(a.transform, 0.2f);
-        Assert.Equal("1", Score(g));
-        Spine(a, "Finish");
+        Assert.Equal("1", Kit.Score(g));
+        Kit.Event(a.transform, "Finish");
+        Kit.Frames(1);
         Assert.False(a.activeSelf);
         GameObject b = Spawned(m);
         c.astronaut.SendMessage("OnTriggerEnter2D", b.GetComponent<Collider2D>());
@@ -97,20 +70,20 @@ public class GameTests1
     {
         Kit.StartUp();
         GameScene g = Kit.Game<BalloonsGameController, BalloonsGameDifficultyDesc>();
-        BalloonGameObject a = Obj<BalloonGameObject>(g), b = Obj<BalloonGameObject>(g);
+        BalloonGameObject a = Kit.Finite<BalloonGameObject>(g), b = Kit.Finite<BalloonGameObject>(g);
         Kit.Run(g.root);
         Kit.Press(a, 0.7f);
-        Assert.Equal("1", Score(g));
-        Spine(a.gameObject, "Finish");
-        Spine(b.gameObject, "Finish");
+        Assert.Equal("1", Kit.Score(g));
+        Kit.Event(a, "Finish");
+        Kit.Event(b, "Finish");
         Kit.Frames(15);
-        Assert.True(Repeat(g));
+        Assert.True(Kit.RepeatShown(g));
         Kit.Press(g.hud.repeatButton);
         Kit.Press(a, 0.7f);
-        Assert.Equal("2", Score(g));
-        Spine(a.gameObject, "Finish");
+        Assert.Equal("2", Kit.Score(g));
+        Kit.Event(a, "Finish");
         Kit.Frames(15);
-        Assert.False(Repeat(g));
+        Assert.False(Kit.RepeatShown(g));
     }
 
     [Fact]
@@ -118,12 +91,13 @@ public class GameTests1
     {
         Kit.StartUp();
         GameScene g = Kit.Game<BombsGameController, BombsGameDifficultyDesc>();
-        PoolingMixer m = ((InfiniteGameController)g.controller).poolingMixer = Mixer<BombGameObject>(g);
+        PoolingMixer m = Kit.Mixer(g, Kit.Widget<BombGameObject>(null));
         Kit.Run(g.root);
         GameObject bomb = Spawned(m);
         Kit.Press(bomb.transform, 0.7f);
-        Assert.Equal("1", Score(g));
-        Spine(bomb, "Finish");
+        Assert.Equal("1", Kit.Score(g));
+        Kit.Event(bomb.transform, "Finish");
+        Kit.Frames(1);
         Assert.Equal(0, m.CountActiveObjects());
         Spawned(m);
     }
@@ -148,7 +122,7 @@ public class GameTests1
         Assert.False(s1.gameObject.activeSelf);
         Follow(b.gameObject, 10);
         Kit.Frames(12);
-        Assert.True(Repeat(g));
+        Assert.True(Kit.RepeatShown(g));
     }
 
     [Fact]
@@ -199,13 +173,13 @@ public class GameTests1
         Assert.False(b.GetComponent<Collider2D>().enabled);
         Touch(a, box);
         Kit.Frames(15);
-        Assert.Equal("1", Score(g));
+        Assert.Equal("1", Kit.Score(g));
         Assert.False(a.gameObject.activeSelf);
         Kit.Look(b.gameObject, 0.4f);
         Touch(b, box);
         Kit.Frames(35);
-        Assert.Equal("2", Score(g));
-        Assert.True(Repeat(g));
+        Assert.Equal("2", Kit.Score(g));
+        Assert.True(Kit.RepeatShown(g));
     }
 
     [Fact]
@@ -213,16 +187,16 @@ public class GameTests1
     {
         Kit.StartUp();
         GameScene g = Kit.Game<CocoonsGameController, CocoonsGameDifficultyDesc>();
-        CocoonGameObject c = Obj<CocoonGameObject>(g);
+        CocoonGameObject c = Kit.Finite<CocoonGameObject>(g);
         Kit.Run(g.root);
         Assert.Equal(-7.9f, c.transform.localPosition.x);
         Kit.Press(c, 0.7f);
-        Spine(c.gameObject, "Finish");
+        Kit.Event(c, "Finish");
         Kit.Frames(12);
         Assert.Equal(7.9f, c.transform.localPosition.x);
-        Assert.False(Repeat(g));
+        Assert.False(Kit.RepeatShown(g));
         Kit.Press(c, 0.7f);
-        Assert.Equal("2", Score(g));
+        Assert.Equal("2", Kit.Score(g));
     }
 
     [Fact]
@@ -233,10 +207,10 @@ public class GameTests1
         SpineGameObject flower = Kit.Widget<SpineGameObject>(g.root, "Flower");
         Kit.Run(g.root);
         Kit.Look(flower.gameObject, 1);
-        Assert.Equal("1", Score(g));
-        Spine(flower.gameObject, "Reset");
+        Assert.Equal("1", Kit.Score(g));
+        Kit.Event(flower, "Reset");
         Kit.Look(flower.gameObject, 0.2f);
-        Assert.Equal("2", Score(g));
+        Assert.Equal("2", Kit.Score(g));
     }
 
     [Fact]
@@ -260,10 +234,10 @@ public class GameTests1
         Kit.Run(g.root);
         List<StarPointGameObject> points = Kit.Get<List<StarPointGameObject>>(stages[0], "starPoints");
         Kit.Press(points[1], 0.3f);
-        Assert.Equal("0", Score(g));
+        Assert.Equal("0", Kit.Score(g));
         Kit.Press(points[0], 0.3f);
         Kit.Press(points[1], 0.3f);
-        Assert.Equal("2", Score(g));
+        Assert.Equal("2", Kit.Score(g));
         Kit.Frames(15);
         Assert.Same(stages[1], Current(g));
     }
@@ -274,35 +248,59 @@ public class GameTests1
         Kit.StartUp();
         GameScene g = Kit.Game<GearsGameController, GearsGameDifficultyDesc>();
         GearsGameController c = (GearsGameController)g.controller;
-        c.gearsPoolingMixer = Mixer<GearGameObject>(g);
+        c.gearsPoolingMixer = Kit.Mixer(g, Kit.Widget<GearGameObject>(null));
         c.neon = Kit.Add<NeonGameObject>(g.root);
         c.neon.GetComponent<SkeletonAnimation>().skeletonDataAsset = new SkeletonDataAsset("default", "blue");
         Kit.Run(g.root);
         GameObject gear = c.objects.Single();
         Kit.Press(gear.transform, 0.3f);
-        Assert.Equal("1", Score(g));
-        Spine(gear, "Finish");
+        Assert.Equal("1", Kit.Score(g));
+        Kit.Event(gear.transform, "Finish");
         Kit.Frames(12);
         Assert.True(c.neon.gameObject.activeSelf);
-        Assert.True(Repeat(g));
+        Assert.True(Kit.RepeatShown(g));
         Kit.Press(g.hud.repeatButton);
         Assert.False(c.neon.gameObject.activeSelf);
         Assert.True(c.objects.Single().activeSelf);
     }
 
     [Fact]
-    public void HungryFish_LookedAtFishShrinksScoresAndGoesBackToThePool()
+    public void HungryFish_LookedAtFishShrinksScoresAndComesBackFromThePoolAtItsOwnScale()
     {
         Kit.StartUp();
         GameScene g = Kit.Game<HungryFishGameController, HungryFishGameDifficultyDesc>();
-        PoolingMixer m = ((InfiniteGameController)g.controller).poolingMixer = Mixer<FishGameObject>(g);
+        PoolingMixer m = Kit.Mixer(g, Kit.Widget<FishGameObject>(null));
         Kit.Run(g.root);
         GameObject fish = Spawned(m);
         Follow(fish, 8);
-        Assert.Equal("1", Score(g));
+        Assert.Equal("1", Kit.Score(g));
         Assert.True(fish.transform.localScale.y < 1);
-        Spine(fish, "Finish");
+        Kit.Event(fish.transform, "Finish");
+        Kit.Frames(1);
         Assert.False(fish.activeSelf);
-        Spawned(m);
+        Kit.Away();
+        Assert.Same(fish, Spawned(m));
+        Assert.Equal(new Vector3(-Mathf.Sign(fish.transform.localPosition.x), 1, 1), fish.transform.localScale);
+        Assert.Equal("1", Kit.Score(g));
+    }
+
+    [Fact]
+    public void PooledObjects_ActivatedMonsterComesBackTakingTheGaze()
+    {
+        Kit.StartUp();
+        GameScene g = Kit.Game<MonstersGameController, MonstersGameDifficultyDesc>();
+        MonsterGameObject pattern = Kit.Widget<MonsterGameObject>(null);
+        pattern.gameObject.AddComponent<GazeAwareComponent>();
+        PoolingMixer m = Kit.Mixer(g, pattern);
+        Kit.Run(g.root);
+        foreach (string score in new[] { "1", "2" })
+        {
+            GameObject monster = Spawned(m);
+            monster.GetComponent<GazeAwareComponent>().HasGaze = true;
+            Kit.Frames(3);
+            monster.GetComponent<GazeAwareComponent>().HasGaze = false;
+            Kit.Event(monster.transform, "Finish");
+            Assert.Equal(score, Kit.Score(g));
+        }
     }
 }

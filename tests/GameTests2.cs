@@ -6,41 +6,6 @@ using Xunit;
 
 public class GameTests2
 {
-    static string Score(GameScene g) => g.hud.scoreText.text;
-
-    static bool RepeatShown(GameScene g) => g.hud.repeatButton.gameObject.activeSelf;
-
-    static void Event(Component target, string name) => target.GetComponent<SkeletonAnimation>().AnimationState.RaiseEvent(name);
-
-    static void Away() => EngineHost.MousePosition = new Vector3(-1e6f, -1e6f, 0);
-
-    static Pooling Pool(GameObject parent, Component pattern, int size)
-    {
-        Pooling pool = Kit.Go("Pool", parent).AddComponent<Pooling>();
-        pool.patternObject = pattern.gameObject;
-        pool.size = size;
-        return pool;
-    }
-
-    /// <summary>A pool of the pattern behind the infinite game's mixer.</summary>
-    static Pooling Mixed(GameScene g, Component pattern)
-    {
-        Pooling pool = Pool(g.root, pattern, 2);
-        PoolingMixer mixer = Kit.Go("Mixer", g.root).AddComponent<PoolingMixer>();
-        mixer.poolings = new[] { pool };
-        ((InfiniteGameController)g.controller).poolingMixer = mixer;
-        return pool;
-    }
-
-    static T Out<T>(Pooling pool) => Kit.Get<GameObject[]>(pool, "pool").Single(o => o.activeSelf).GetComponent<T>();
-
-    static T Finite<T>(GameScene g, string name) where T : Component
-    {
-        T obj = Kit.Widget<T>(g.root, name);
-        ((FiniteGameController)g.controller).objects.Add(obj.gameObject);
-        return obj;
-    }
-
     [Fact]
     public void Lemurs_PoppedUpLemurScoresUntilItHidesAgain()
     {
@@ -59,15 +24,15 @@ public class GameTests2
         Kit.Frames(26);
         LemurGameObject shown = lemurs.Single(l => l.IsShown());
         Kit.Look(shown.gameObject, 0.5f);
-        Away();
-        Assert.Equal("1", Score(g));
+        Kit.Away();
+        Assert.Equal("1", Kit.Score(g));
         Assert.True(Kit.Get<ParticleSystem>(shown, "particles").isPlaying);
-        Event(shown, "Reset");
+        Kit.Event(shown, "Reset");
         Kit.Frames(27);
         LemurGameObject next = lemurs.Single(l => l.IsShown());
         Kit.Frames(51);
         Kit.Look(next.gameObject, 0.5f);
-        Assert.Equal("1", Score(g));
+        Assert.Equal("1", Kit.Score(g));
     }
 
     [Fact]
@@ -82,7 +47,7 @@ public class GameTests2
         MemoryCard pattern = Kit.Widget<MemoryCard>(null);
         pattern.gameObject.AddComponent<SpriteRenderer>();
         pattern.gameObject.AddComponent<Focusable>();
-        c.cardPooling = Pool(g.root, pattern, 4);
+        c.cardPooling = Kit.Pool(g.root, pattern, 4);
         c.cardImageFolders.Add("Graphics/Memory/Cards");
         c.increaseScoreOnObjectActivation = false;
         Kit.Run(g.root);
@@ -92,17 +57,17 @@ public class GameTests2
         Kit.Look(a.gameObject, 1.1f);
         Kit.Look(b.gameObject, 1.1f);
         Kit.Frames(20);
-        Assert.Equal("0", Score(g));
+        Assert.Equal("0", Kit.Score(g));
         foreach (MemoryCard[] pair in new[] { new[] { a, a2 }, new[] { b, b2 } })
         {
             Kit.Look(pair[0].gameObject, 1.1f);
             Kit.Look(pair[1].gameObject, 1.1f);
             Kit.Frames(20);
         }
-        Assert.Equal("2", Score(g));
+        Assert.Equal("2", Kit.Score(g));
         Assert.All(cards, x => Assert.Equal("Finish", x.tag));
         Kit.Frames(15);
-        Assert.True(RepeatShown(g));
+        Assert.True(Kit.RepeatShown(g));
     }
 
     [Fact]
@@ -112,23 +77,23 @@ public class GameTests2
         GameScene g = Kit.Game<MonstersGameController, MonstersGameDifficultyDesc>();
         MonsterGameObject pattern = Kit.Widget<MonsterGameObject>(null);
         pattern.gameObject.AddComponent<GazeAwareComponent>();
-        Pooling pool = Mixed(g, pattern);
+        PoolingMixer mixer = Kit.Mixer(g, pattern);
         Kit.Run(g.root);
         Kit.Frames(26);
-        MonsterGameObject monster = Out<MonsterGameObject>(pool);
+        MonsterGameObject monster = Kit.Out(mixer).GetComponent<MonsterGameObject>();
         Kit.Look(monster.gameObject, 0.2f);
-        Away();
-        Assert.Equal("1", Score(g));
+        Kit.Away();
+        Assert.Equal("1", Kit.Score(g));
         Assert.False(monster.GetComponent<GazeAwareComponent>().enabled);
-        Event(monster, "Finish");
+        Kit.Event(monster, "Finish");
         Kit.Frames(1);
         Assert.False(monster.gameObject.activeSelf);
         Kit.Frames(26);
-        MonsterGameObject next = Out<MonsterGameObject>(pool);
+        MonsterGameObject next = Kit.Out(mixer).GetComponent<MonsterGameObject>();
         int finished = 0;
         next.onFinished.AddListener(() => finished++);
         Kit.Frames(220);
-        Assert.Equal((1, "1"), (finished, Score(g)));
+        Assert.Equal((1, "1"), (finished, Kit.Score(g)));
     }
 
     [Fact]
@@ -157,9 +122,9 @@ public class GameTests2
             EngineHost.MousePosition = Camera.main.WorldToScreenPoint(Kit.Get<Vector3>(piece, "basePosition"));
             Kit.Frames(150);
         }
-        Assert.Equal("2", Score(g));
+        Assert.Equal("2", Kit.Score(g));
         Kit.Frames(30);
-        Assert.True(RepeatShown(g));
+        Assert.True(Kit.RepeatShown(g));
     }
 
     [Fact]
@@ -182,13 +147,13 @@ public class GameTests2
         Kit.Run(g.root);
         Kit.Frames(10);
         Assert.Equal(Vector3.zero, car.transform.position);
-        Assert.Equal("1 / 3", Score(g));
-        Event(countDown, "Finish");
+        Assert.Equal("1 / 3", Kit.Score(g));
+        Kit.Event(countDown, "Finish");
         Kit.Frames(20);
-        Assert.Equal("2 / 3", Score(g));
+        Assert.Equal("2 / 3", Kit.Score(g));
         Kit.Frames(60);
-        Assert.Equal(("3 / 3", 3), (Score(g), g.controller.GetScore()));
-        Assert.True(RepeatShown(g));
+        Assert.Equal(("3 / 3", 3), (Kit.Score(g), g.controller.GetScore()));
+        Assert.True(Kit.RepeatShown(g));
     }
 
     [Fact]
@@ -199,25 +164,25 @@ public class GameTests2
         ScarecrowGameObject scarecrow = Kit.Add<ScarecrowGameObject>(g.root);
         CrowGameObject pattern = Kit.Widget<CrowGameObject>(null);
         pattern.target = scarecrow.gameObject;
-        Pooling pool = Mixed(g, pattern);
+        PoolingMixer mixer = Kit.Mixer(g, pattern);
         Kit.Run(g.root);
         int finished = 0;
-        foreach (GameObject o in Kit.Get<GameObject[]>(pool, "pool"))
+        foreach (GameObject o in Kit.Get<GameObject[]>(mixer.poolings[0], "pool"))
             o.GetComponent<CrowGameObject>().onFinished.AddListener(() => finished++);
         Kit.Frames(26);
-        CrowGameObject crow = Out<CrowGameObject>(pool);
+        CrowGameObject crow = Kit.Out(mixer).GetComponent<CrowGameObject>();
         Kit.Look(crow.gameObject, 0.2f);
-        Away();
-        Assert.Equal("1", Score(g));
+        Kit.Away();
+        Assert.Equal("1", Kit.Score(g));
         Kit.Frames(30);
         Assert.Equal(1, finished);
         Kit.Frames(26);
-        crow = Out<CrowGameObject>(pool);
+        crow = Kit.Out(mixer).GetComponent<CrowGameObject>();
         scarecrow.SendMessage("OnTriggerEnter2D", crow.GetComponent<Collider2D>());
         Kit.Look(crow.gameObject, 0.3f);
-        Away();
+        Kit.Away();
         Kit.Frames(20);
-        Assert.Equal((2, "1"), (finished, Score(g)));
+        Assert.Equal((2, "1"), (finished, Kit.Score(g)));
     }
 
     [Fact]
@@ -225,21 +190,21 @@ public class GameTests2
     {
         Kit.StartUp();
         GameScene g = Kit.Game<StarsGameController, StarsGameDifficultyDesc>();
-        StarGameObject a = Finite<StarGameObject>(g, "A"), b = Finite<StarGameObject>(g, "B");
+        StarGameObject a = Kit.Finite<StarGameObject>(g, "A"), b = Kit.Finite<StarGameObject>(g, "B");
         Kit.Run(g.root);
         Kit.Look(a.gameObject, 0.6f);
-        Event(a, "Finish");
+        Kit.Event(a, "Finish");
         Kit.Frames(20);
-        Assert.False(RepeatShown(g));
+        Assert.False(Kit.RepeatShown(g));
         Kit.Look(b.gameObject, 0.6f);
-        Event(b, "Finish");
+        Kit.Event(b, "Finish");
         Kit.Frames(20);
-        Assert.Equal("2", Score(g));
-        Assert.True(RepeatShown(g));
+        Assert.Equal("2", Kit.Score(g));
+        Assert.True(Kit.RepeatShown(g));
         Kit.Press(g.hud.repeatButton);
-        Assert.False(RepeatShown(g));
+        Assert.False(Kit.RepeatShown(g));
         Kit.Look(a.gameObject, 0.6f);
-        Assert.Equal("3", Score(g));
+        Assert.Equal("3", Kit.Score(g));
     }
 
     [Fact]
@@ -258,11 +223,11 @@ public class GameTests2
         Kit.Run(g.root);
         Assert.Equal((false, true), (levels[0].activeSelf, levels[1].activeSelf));
         Kit.Look(sun.gameObject, 0.3f);
-        Assert.Equal("1", Score(g));
+        Assert.Equal("1", Kit.Score(g));
         Assert.Equal("effect1", sun.GetComponent<SkeletonAnimation>().AnimationState.ToString());
-        Event(sun, "Reset");
+        Kit.Event(sun, "Reset");
         Kit.Look(sun.gameObject, 0.3f);
-        Assert.Equal("2", Score(g));
+        Assert.Equal("2", Kit.Score(g));
     }
 
     [Fact]
@@ -270,21 +235,21 @@ public class GameTests2
     {
         Kit.StartUp();
         GameScene g = Kit.Game<SurpriseEggGameController, SurpriseEggGameDifficultyDesc>();
-        EggGameObject egg = Finite<EggGameObject>(g, "Egg");
+        EggGameObject egg = Kit.Finite<EggGameObject>(g, "Egg");
         SkeletonAnimation skeleton = egg.GetComponent<SkeletonAnimation>();
         skeleton.skeletonDataAsset = new SkeletonDataAsset("default", "chick", "bear", "car");
         Kit.Run(g.root);
         string first = skeleton.Skeleton.Skin.Name;
         Kit.Look(egg.gameObject, 0.6f);
-        Event(egg, "Finish");
+        Kit.Event(egg, "Finish");
         Kit.Frames(20);
-        Assert.Equal("1", Score(g));
-        Assert.True(RepeatShown(g));
+        Assert.Equal("1", Kit.Score(g));
+        Assert.True(Kit.RepeatShown(g));
         Kit.Press(g.hud.repeatButton);
         Assert.NotEqual(first, skeleton.Skeleton.Skin.Name);
         Assert.NotEqual("default", skeleton.Skeleton.Skin.Name);
         Kit.Look(egg.gameObject, 0.6f);
-        Assert.Equal("2", Score(g));
+        Assert.Equal("2", Kit.Score(g));
     }
 
     [Fact]
@@ -307,14 +272,14 @@ public class GameTests2
         foreach (TorchGameObject torch in torches)
         {
             Kit.Look(torch.gameObject, 0.3f);
-            Event(torch, "Finish");
+            Kit.Event(torch, "Finish");
             Kit.Frames(10);
             Assert.Equal(torch != torches[0], stages[1].gameObject.activeSelf);
         }
         Assert.False(stages[0].gameObject.activeSelf);
-        Assert.Equal("3", Score(g));
+        Assert.Equal("3", Kit.Score(g));
         Kit.Frames(10);
-        Assert.True(RepeatShown(g));
+        Assert.True(Kit.RepeatShown(g));
         Kit.Press(g.hud.repeatButton);
         Assert.Equal((true, false), (stages[0].gameObject.activeSelf, stages[1].gameObject.activeSelf));
     }

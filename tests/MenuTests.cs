@@ -17,14 +17,6 @@ public class MenuTests
 
     static Game Suns => GameRepository.GetInstance().FindById("Suns");
 
-    static Profile NewProfile(string name)
-    {
-        Profile p = ProfileRepository.GetInstance().New();
-        p.SetName(name);
-        p.SetAvatarName("Avatar1");
-        return p;
-    }
-
     static GameJournalNote Note(Profile p, DateTime date, string content)
     {
         GameJournalNote n = GameJournalNoteRepository.GetInstance().New();
@@ -51,15 +43,6 @@ public class MenuTests
         GamePreferencesRepository.GetInstance().FindByCriterion("profileId", id).Count,
         GameJournalNoteRepository.GetInstance().FindByCriterion("profileId", id).Count,
         GameJournalRecordRepository.GetInstance().FindByCriterion("profileId", id).Count };
-
-    static Menu Menu()
-    {
-        Menu m = Kit.ProfileList();
-        ProfileListScreenGUIController.hideActivationScreen = true;
-        Kit.Run(m.root);
-        Kit.Frames(1);
-        return m;
-    }
 
     static GUIToggleWidget Thumb(Menu m, Profile p) =>
         m.select.profileToggleGroup.toggles.First(t => t.value == (p == null ? "" : p.GetId()));
@@ -115,8 +98,8 @@ public class MenuTests
     public void ProfileSelection_PagesThumbsAndSelectsProfile()
     {
         Kit.StartUp();
-        Profile[] ps = new[] { "A", "B", "C", "D" }.Select(NewProfile).ToArray();
-        Menu m = Menu();
+        Profile[] ps = new[] { "A", "B", "C", "D" }.Select(Kit.NewProfile).ToArray();
+        Menu m = Kit.OpenProfileList();
         List<GUIToggleWidget> toggles = m.select.profileToggleGroup.toggles;
         Assert.Equal(new[] { "0", "1", "2", "3", "4", "" }, toggles.Select(t => t.value));
         Assert.Equal(new[] { "Guest", "A", "B", "C", "D" }, toggles.Take(5).Select(t => t.transform.parent.GetComponent<ProfileThumb>().profileName.text));
@@ -138,7 +121,7 @@ public class MenuTests
     {
         Kit.StartUp();
         ProfileRepository repo = ProfileRepository.GetInstance();
-        Menu m = Menu();
+        Menu m = Kit.OpenProfileList();
         ProfileWizardScreen w = m.wizard;
         Kit.Press(Thumb(m, null));
         Kit.Press(m.select.createProfileButton);
@@ -180,12 +163,12 @@ public class MenuTests
     public void RemoveProfile_ConfirmsByNameAndRemovesItsData()
     {
         string home = Kit.StartUp();
-        Profile bob = NewProfile("Bob"), cy = NewProfile("Cy");
+        Profile bob = Kit.NewProfile("Bob"), cy = Kit.NewProfile("Cy");
         History(bob);
         History(cy);
         GameManager.OnApplicationQuit();
         Kit.StartUp(home);
-        Menu m = Menu();
+        Menu m = Kit.OpenProfileList();
         Kit.Press(Thumb(m, ProfileRepository.GetInstance().FindById(bob.GetId())));
         Kit.Press(m.select.removeProfileButton);
         Assert.True(m.select.removeProfileConfirmationWindow.gameObject.activeSelf);
@@ -203,9 +186,9 @@ public class MenuTests
     public void Quit_FlushesEveryRepositoryAndQuits()
     {
         string home = Kit.StartUp();
-        Profile p = NewProfile("Ann");
+        Profile p = Kit.NewProfile("Ann");
         History(p);
-        Menu m = Menu();
+        Menu m = Kit.OpenProfileList();
         Kit.Press(m.select.cancelButton);
         Assert.True(m.quit.gameObject.activeSelf);
         Kit.Press(m.quit.confirmButton);
@@ -221,7 +204,7 @@ public class MenuTests
     public void GameList_ShowsCategoriesStartsGamesAndKeepsPage()
     {
         Kit.StartUp();
-        GameManager.SetProfile(NewProfile("Ann"));
+        GameManager.SetProfile(Kit.NewProfile("Ann"));
         GameListScreenGUIController c = GameList();
         string[] expected = GameCategoryRepository.GetInstance().FindAll()
             .Select(k => k.GetTitle() + ":" + string.Join(",", k.GetGames().Select(g => g.GetTitleTag()))).ToArray();
@@ -250,7 +233,7 @@ public class MenuTests
     public void GameInfo_ShowsGameAndStartsIt()
     {
         Kit.StartUp();
-        Profile p = NewProfile("Ann");
+        Profile p = Kit.NewProfile("Ann");
         GameManager.SetProfile(p);
         GameManager.SetGame(Suns);
         GameObject root = Kit.Scene();
@@ -265,6 +248,7 @@ public class MenuTests
         Kit.Run(root);
         Assert.Equal("#SunsTitle#", c.titleText.text);
         Assert.Equal("#SunsDescription#", c.descriptionText.text);
+        Assert.Equal("Suns", c.thumbnailImage.sprite.name);
         Assert.Same(Suns.GetThumbHorizontal(), c.thumbnailImage.sprite);
         Kit.Press(c.backButton);
         Assert.Equal("GameListScene", EngineHost.RequestedScene);
@@ -281,14 +265,14 @@ public class MenuTests
     {
         Kit.StartUp();
         ProfileRepository repo = ProfileRepository.GetInstance();
-        List<Profile> made = Enumerable.Range(0, 10).Select(i => NewProfile("P" + i % 2)).ToList();
+        List<Profile> made = Enumerable.Range(0, 10).Select(i => Kit.NewProfile("P" + i % 2)).ToList();
         Assert.Equal(Enumerable.Range(1, 10).Select(i => i.ToString()), made.Select(p => p.GetId()));
         repo.FindAll().Clear();
         repo.FindByCriterion("name", "P1").Clear();
         Assert.Equal(new[] { repo.FindGuest() }.Concat(made), repo.FindAll());
         Assert.Equal(made.Where((p, i) => i % 2 == 1), repo.FindByCriterion("name", "P1"));
         repo.Remove(made[9]);
-        Assert.Equal("11", NewProfile("X").GetId());
+        Assert.Equal("11", Kit.NewProfile("X").GetId());
     }
 
     [Fact]
@@ -296,7 +280,7 @@ public class MenuTests
     {
         string home = Kit.StartUp();
         string name = "O'Brien \"x\"; DROP TABLE profile; --";
-        Profile p = NewProfile(name), q = NewProfile("Cy");
+        Profile p = Kit.NewProfile(name), q = Kit.NewProfile("Cy");
         p.SetSoundVolume(0.3f);
         DateTime day = new DateTime(2024, 3, 5, 23, 30, 0);
         Note(p, day, "p's day");

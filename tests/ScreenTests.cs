@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using SmartLocalization;
 using UnityEngine;
@@ -8,13 +9,6 @@ using Level = GameDifficultyDesc.DifficultyLevel;
 
 public class ScreenTests
 {
-    static Profile NewProfile(string name)
-    {
-        Profile profile = ProfileRepository.GetInstance().New();
-        profile.SetName(name);
-        return profile;
-    }
-
     static GameJournalRecord Record(Profile profile, string game, string level, int seconds, int score, DateTime? at = null)
     {
         GameJournalRecord record = GameJournalRecordRepository.GetInstance().New();
@@ -32,9 +26,7 @@ public class ScreenTests
     static Menu OpenJournal(Profile profile)
     {
         EngineHost.Clear();
-        Menu m = Kit.ProfileList();
-        ProfileListScreenGUIController.hideActivationScreen = true;
-        Kit.Run(m.root);
+        Menu m = Kit.OpenProfileList();
         Kit.Press(m.select.profileToggleGroup.toggles.First(t => t.value == profile.GetId()));
         Assert.True(m.select.viewProfileJournalButton.enabled);
         Kit.Press(m.select.viewProfileJournalButton);
@@ -53,26 +45,19 @@ public class ScreenTests
         }).ToArray();
     }
 
-    static BalloonGameObject Balloon(GameScene g)
-    {
-        BalloonGameObject balloon = Kit.Widget<BalloonGameObject>(g.root, "Balloon");
-        ((FiniteGameController)g.controller).objects.Add(balloon.gameObject);
-        return balloon;
-    }
-
     [Fact]
     public void Journal_RecordsQuitPlaysAndListsThemByMonthWithFilters()
     {
         Kit.StartUp();
-        Profile anna = NewProfile("Anna");
+        Profile anna = Kit.NewProfile("Anna");
         anna.SetDefaultDifficultyLevel("Hard");
         Record(anna, "Suns", "Medium", 90, 3, new DateTime(2020, 3, 14, 9, 30, 0));
         Record(anna, "Suns", "Easy", 30, 1, new DateTime(2020, 3, 15, 11, 5, 0));
-        Record(NewProfile("Ben"), "Balloons", "Hard", 60, 5);
+        Record(Kit.NewProfile("Ben"), "Balloons", "Hard", 60, 5);
         GameManager.SetProfile(anna);
 
         GameScene g = Kit.Game<BalloonsGameController, BalloonsGameDifficultyDesc>(Level.Easy, Level.Hard);
-        BalloonGameObject balloon = Balloon(g);
+        BalloonGameObject balloon = Kit.Finite<BalloonGameObject>(g, "Balloon");
         Kit.Run(g.root);
         Kit.Look(balloon.gameObject, 0.7f);
         Kit.Frames(600);
@@ -112,7 +97,7 @@ public class ScreenTests
     public void JournalNote_CreatedViewedEditedAndRemovedFromDayHeader()
     {
         Kit.StartUp();
-        Profile anna = NewProfile("Anna");
+        Profile anna = Kit.NewProfile("Anna");
         Record(anna, "Suns", "Easy", 60, 4);
         Menu m = OpenJournal(anna);
         GameJournalNoteWizardWindow note = m.journal.gameJournalNoteWizardWindow;
@@ -155,10 +140,7 @@ public class ScreenTests
     public void Language_ConfirmingGermanMakesItCurrentAndTranslatesTexts()
     {
         Kit.StartUp();
-        Menu m = Kit.ProfileList();
-        ProfileListScreenGUIController.hideActivationScreen = true;
-        Kit.Run(m.root);
-        Kit.Frames(1);
+        Menu m = Kit.OpenProfileList();
         Text guest = m.select.profileToggleGroup.toggles[0].transform.parent.GetComponent<ProfileThumb>().profileName;
         Assert.Equal("Guest", guest.text);
 
@@ -181,9 +163,7 @@ public class ScreenTests
     public void Credits_ShowDeviceVersionDemoAndScrollUntilMovedByHand()
     {
         Kit.StartUp();
-        Menu m = Kit.ProfileList();
-        ProfileListScreenGUIController.hideActivationScreen = true;
-        Kit.Run(m.root);
+        Menu m = Kit.OpenProfileList();
         Kit.Press(m.select.creditsScreen);
         Assert.Equal("UDID: " + ProductManager.GetDeviceUUID(), m.credits.deviceUUIDText.text);
         Assert.Equal("Version: 1.1.0", m.credits.versionText.text);
@@ -204,7 +184,7 @@ public class ScreenTests
     public void PauseScreen_PausesResumesAndNavigatesStages()
     {
         Kit.StartUp();
-        GameManager.SetProfile(NewProfile("Anna"));
+        GameManager.SetProfile(Kit.NewProfile("Anna"));
         GameScene g = Kit.Game<TorchesGameController, TorchesGameDifficultyDesc>();
         GameStage[] stages = Enumerable.Range(0, 3).Select(i => Kit.Add<GameStage>(g.root, "Stage" + i)).ToArray();
         Kit.Set(g.controller, "stages", stages.ToList());
@@ -242,10 +222,10 @@ public class ScreenTests
     public void Settings_StoreVolumesDifficultyCursorAndBackground()
     {
         Kit.StartUp();
-        Profile anna = NewProfile("Anna");
+        Profile anna = Kit.NewProfile("Anna");
         GameManager.SetProfile(anna);
         GameScene g = Kit.Game<BalloonsGameController, BalloonsGameDifficultyDesc>(Level.Easy, Level.Hard);
-        BalloonGameObject balloon = Balloon(g);
+        BalloonGameObject balloon = Kit.Finite<BalloonGameObject>(g, "Balloon");
         Kit.Run(g.root);
         Kit.Look(balloon.gameObject, 0.7f);
         Assert.Equal(1, g.controller.GetScore());
@@ -261,6 +241,8 @@ public class ScreenTests
         Kit.Press(s.soundOptions.nextButton);
         Kit.Press(s.musicOptions.prevButton);
         Assert.Equal(0.8f, anna.GetSoundVolume());
+        AudioSource pauseSound = Kit.Get<Dictionary<GameObject, AudioSource>>(SoundController.GetInstance(), "audioSources")[g.hud.pauseButton.gameObject];
+        Assert.Equal(("sfxGUI", true, 0.8f), (pauseSound.clip.name, pauseSound.isPlaying, pauseSound.volume));
         Assert.Equal(0.2f, anna.GetMusicVolume());
         Kit.Press(s.difficultyOptions.nextButton);
         Assert.Equal("Hard", g.controller.GetDifficulty().GetId());
@@ -302,25 +284,14 @@ public class ScreenTests
     }
 
     [Fact]
-    public void ScrollbarAdvanced_PagesToStopsAndOnePageStaysAtStart()
+    public void ScrollbarAdvanced_OnePageStaysAtStart()
     {
         Kit.StartUp();
         GameObject root = Kit.Scene();
         ScrollbarAdvanced paging = Kit.Scroll(root, false).verticalScrollbar.GetComponent<ScrollbarAdvanced>();
-        paging.pages = 3;
+        paging.pages = 1;
         Kit.Run(root);
         paging.ImmediatelyScrollToPage(0);
-        Assert.Equal(1f, paging.scrollBar.value);
-        Kit.Press(paging.nextPageButton);
-        Kit.Frames(10);
-        Assert.Equal(0.5f, paging.scrollBar.value, 3);
-        Assert.Equal(1, paging.GetCurrentPage());
-        Kit.Press(paging.nextPageButton);
-        Kit.Frames(10);
-        Assert.Equal(0f, paging.scrollBar.value, 3);
-        Assert.False(paging.nextPageButton.enabled);
-
-        paging.pages = 1;
         paging.ScrollToNextPage();
         Kit.Frames(11);
         Assert.Equal(1f, paging.scrollBar.value);

@@ -3,20 +3,13 @@
 // what start-up produced and ends through GameManager.OnApplicationQuit().
 using System;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 
 public static class Program
 {
     public static void Main()
     {
-        Assembly game = typeof(GameManager).Assembly;
-        foreach (MethodInfo method in game.GetTypes()
-            .SelectMany(type => type.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-            .Where(method => method.IsDefined(typeof(RuntimeInitializeOnLoadMethodAttribute))))
-        {
-            method.Invoke(null, null);
-        }
+        EngineHost.RunRuntimeInitializeMethods(typeof(GameManager).Assembly);
 
         Console.WriteLine("Licence:  " + (ProductManager.IsActivated() ? "activated, ID " + ProductManager.GetLicense().GetActivationID() : "none, demo version"));
         Console.WriteLine("Data:     " + GameManager.GetApplicationDataPath());

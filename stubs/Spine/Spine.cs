@@ -1,5 +1,5 @@
 // Stand-in for the Spine runtime (spine-csharp 3.x): skins, skeleton colour and track 0 of the animation state.
-// No art is loaded, so animations have no length and keyframe events come from the host (RaiseEvent, CompleteCurrent).
+// No art is loaded, so animations have no length and keyframe events come from the host (RaiseEvent).
 using System;
 using System.Collections.Generic;
 
@@ -116,14 +116,6 @@ namespace Spine {
     /// <summary>Host side: raises an event on the current entry, as a keyframe of its animation would.</summary>
     public void RaiseEvent (string name, float floatValue = 0, int intValue = 0, string stringValue = null) {
       Event?.Invoke(current, new Event(name, floatValue, intValue, stringValue));
-    }
-
-    /// <summary>
-    /// Host side: the current animation reaches its end. The next queued entry becomes current; without one a
-    /// looping entry goes on and a non-looping one stays current, holding its last pose (Spine 3.5+).
-    /// </summary>
-    public void CompleteCurrent () {
-      if (queue.Count > 0) current = queue.Dequeue();
     }
 
     static void CheckTrack (int trackIndex) {

@@ -65,8 +65,9 @@ namespace UnityEngine {
 
   public static class Input {
     public static Vector3 mousePosition => EngineHost.MousePosition;
-    public static bool GetKey(KeyCode key) => EngineHost.keys.Contains(key);
-    public static bool GetKeyDown(KeyCode key) => EngineHost.keysDown.Contains(key);
+    /// <summary>No keyboard here: no key is ever pressed.</summary>
+    public static bool GetKey(KeyCode key) => false;
+    public static bool GetKeyDown(KeyCode key) => false;
   }
 
   public enum KeyCode {
@@ -75,7 +76,6 @@ namespace UnityEngine {
   }
 
   public static class Debug {
-    public static void Log(object message) => Console.Error.WriteLine(message);
     public static void LogWarning(object message) => Console.Error.WriteLine("Warning: " + message);
     public static void LogError(object message) => Console.Error.WriteLine("Error: " + message);
   }

@@ -50,8 +50,4 @@ namespace UnityEngine {
     public bool isPlaying { get; private set; }
     public void Play() => isPlaying = true;
   }
-
-  public class TextAsset : Object {
-    public string text { get; internal set; }
-  }
 }

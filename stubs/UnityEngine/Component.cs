@@ -60,7 +60,6 @@ namespace UnityEngine {
       }
     }
 
-    public bool isActiveAndEnabled => live;
     internal override bool IsEnabled => m_Enabled;
   }
 
@@ -74,8 +73,6 @@ namespace UnityEngine {
 
     public void CancelInvoke(string methodName) =>
       EngineHost.invokes.RemoveAll(i => ReferenceEquals(i.target, this) && i.method == methodName);
-
-    public void CancelInvoke() => EngineHost.invokes.RemoveAll(i => ReferenceEquals(i.target, this));
 
     public bool IsInvoking(string methodName) =>
       EngineHost.invokes.Exists(i => ReferenceEquals(i.target, this) && i.method == methodName);

@@ -20,7 +20,6 @@ namespace UnityEngine {
     internal static readonly List<Component> components = new List<Component>();
     internal static readonly List<Invocation> invokes = new List<Invocation>();
     internal static readonly List<Object> pendingDestroys = new List<Object>();
-    internal static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>();
     internal static bool inStep;
     internal static int frame;
     internal static double time;
@@ -34,10 +33,12 @@ namespace UnityEngine {
     /// <summary>What Input.mousePosition returns (screen pixels).</summary>
     public static Vector3 MousePosition { get; set; }
 
-    /// <summary>Presses or releases a key: GetKey is true while pressed, GetKeyDown until the end of the next Step.</summary>
-    public static void SetKey(KeyCode key, bool pressed) {
-      if (!pressed) keys.Remove(key);
-      else if (keys.Add(key)) keysDown.Add(key);
+    /// <summary>The program's start: calls every [RuntimeInitializeOnLoadMethod] method of the game's assembly.</summary>
+    public static void RunRuntimeInitializeMethods(Assembly game) {
+      foreach (var method in game.GetTypes()
+          .SelectMany(type => type.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+          .Where(method => method.IsDefined(typeof(RuntimeInitializeOnLoadMethodAttribute))))
+        method.Invoke(null, null);
     }
 
     /// <summary>One frame: pending Starts, Updates, due Invokes, LateUpdates, deferred destroys.</summary>
@@ -66,7 +67,6 @@ namespace UnityEngine {
         pendingDestroys.RemoveAt(0);
         Object.DestroyNow(o);
       }
-      keysDown.Clear();
     }
 
     /// <summary>A scene change: destroys every object, resets time, recorded requests and input.</summary>
@@ -82,8 +82,6 @@ namespace UnityEngine {
       RequestedScene = OpenedURL = null;
       QuitCalled = false;
       MousePosition = Vector3.zero;
-      keys.Clear();
-      keysDown.Clear();
     }
 
     /// <summary>Calls the named instance method (any access, base types too) with 0 or 1 argument; false if none.</summary>

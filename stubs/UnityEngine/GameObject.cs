@@ -10,9 +10,6 @@ namespace UnityEngine {
 
     public GameObject() : this("New Game Object") { }
     public GameObject(string name) : this(name, true) { }
-    public GameObject(string name, params Type[] components) : this(name, true) {
-      foreach (var t in components) AddComponent(t);
-    }
 
     internal GameObject(string name, bool active) {
       this.name = name;

@@ -12,7 +12,6 @@ namespace UnityEngine {
     public static Vector2 zero => new Vector2(0, 0);
     public static Vector2 one => new Vector2(1, 1);
     public static Vector2 right => new Vector2(1, 0);
-    public static Vector2 up => new Vector2(0, 1);
 
     public float magnitude => (float)Math.Sqrt(x * x + y * y);
     public Vector2 normalized { get { var v = this; v.Normalize(); return v; } }
@@ -28,8 +27,6 @@ namespace UnityEngine {
       if (d < 1e-15f) return 0;
       return (float)Math.Acos(Mathf.Clamp((from.x * to.x + from.y * to.y) / d, -1f, 1f)) * Mathf.Rad2Deg;
     }
-
-    public static float Distance(Vector2 a, Vector2 b) => (a - b).magnitude;
 
     public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
     public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
@@ -139,7 +136,6 @@ namespace UnityEngine {
 
   public static class Mathf {
     public const float PI = (float)Math.PI;
-    public const float Deg2Rad = PI / 180f;
     public const float Rad2Deg = 180f / PI;
 
     public static float Abs(float f) => Math.Abs(f);
@@ -155,15 +151,9 @@ namespace UnityEngine {
     public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
     public static float MoveTowards(float current, float target, float maxDelta) =>
       Abs(target - current) <= maxDelta ? target : current + Sign(target - current) * maxDelta;
-    public static float Sin(float f) => (float)Math.Sin(f);
-    public static float Cos(float f) => (float)Math.Cos(f);
     public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
-    public static float Sqrt(float f) => (float)Math.Sqrt(f);
     public static int CeilToInt(float f) => (int)Math.Ceiling(f);
-    public static int FloorToInt(float f) => (int)Math.Floor(f);
     public static int RoundToInt(float f) => (int)Math.Round(f);
-    public static bool Approximately(float a, float b) =>
-      Math.Abs(b - a) < Math.Max(1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)), float.Epsilon * 8);
   }
 
   public static class Random {
@@ -185,10 +175,8 @@ namespace UnityEngine {
     public Color(float r, float g, float b) : this(r, g, b, 1f) { }
 
     public static Color white => new Color(1, 1, 1, 1);
-    public static Color black => new Color(0, 0, 0, 1);
     public static Color red => new Color(1, 0, 0, 1);
     public static Color yellow => new Color(1, 0.92156863f, 0.015686275f, 1);
-    public static Color clear => new Color(0, 0, 0, 0);
 
     public static Color Lerp(Color x, Color y, float t) {
       t = Mathf.Clamp01(t);
@@ -228,14 +216,8 @@ namespace UnityEngine {
 
     public Vector3 center { get => m_Center; set => m_Center = value; }
     public Vector3 size { get => m_Extents * 2f; set => m_Extents = value * 0.5f; }
-    public Vector3 extents => m_Extents;
     public Vector3 min => m_Center - m_Extents;
     public Vector3 max => m_Center + m_Extents;
-
-    public bool Contains(Vector3 point) {
-      Vector3 lo = min, hi = max;
-      return point.x >= lo.x && point.x <= hi.x && point.y >= lo.y && point.y <= hi.y && point.z >= lo.z && point.z <= hi.z;
-    }
 
     public bool Intersects(Bounds bounds) {
       Vector3 lo = min, hi = max, blo = bounds.min, bhi = bounds.max;

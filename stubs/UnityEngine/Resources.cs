@@ -40,7 +40,6 @@ namespace UnityEngine {
       if (cache.TryGetValue(key, out var asset)) return asset;
       asset = (Object)Activator.CreateInstance(type, true);
       asset.name = name;
-      if (asset is TextAsset text) text.text = File.ReadAllText(file);
       return cache[key] = asset;
     }
   }
