@@ -21,6 +21,16 @@ public class ActivationTests
         }
     }
 
+    /// <summary>Presses the keys together for one frame, then releases them.</summary>
+    static void Keys(params KeyCode[] keys)
+    {
+        foreach (KeyCode key in keys)
+            EngineHost.SetKey(key, true);
+        Kit.Frames(1);
+        foreach (KeyCode key in keys)
+            EngineHost.SetKey(key, false);
+    }
+
     static T WithServer<T>(string version, string url, Func<T> action)
     {
         ProductServer.Server server = new ProductServer.Server();
@@ -36,7 +46,7 @@ public class ActivationTests
     static bool Licensed() => ProductManager.IsActivated() || File.Exists(GameManager.GetApplicationDataPath() + "/license.xml");
 
     [Fact]
-    public void ActivationScreen_TakesCodeAndReportsRefusal()
+    public void ActivationScreen_TakesCodeMovesFocusByTabAndReportsRefusal()
     {
         Environment.SetEnvironmentVariable("http_proxy", null);
         Kit.StartUp();
@@ -48,14 +58,25 @@ public class ActivationTests
         Assert.Equal("UDID: " + ProductManager.GetDeviceUUID(), a.deviceUUIDText.text);
         Assert.False(code.activateButton.gameObject.activeSelf);
 
+        code.inputFields[0].ActivateInputField();
+        Kit.Frames(1);
+        Keys(KeyCode.Tab);
+        Assert.Same(code.inputFields[1].gameObject, EventSystem.current.currentSelectedGameObject);
         Type(code, "ab12");
         Assert.Equal("AB12", code.inputFields[0].text);
         Assert.Same(code.inputFields[1].gameObject, EventSystem.current.currentSelectedGameObject);
         Type(code, "ab12", "cd34", "ef56");
         Assert.False(code.activateButton.gameObject.activeSelf);
-        Type(code, "ab12", "cd34", "ef56", "gh78");
+        Type(code, "ab12", "cd34", "ef56", "GH78");
         Assert.True(code.activateButton.gameObject.activeSelf);
         Assert.Equal("AB12-CD34-EF56-GH78", code.GetValue());
+        Assert.Same(code.activateButton.gameObject, EventSystem.current.currentSelectedGameObject);
+        Keys(KeyCode.LeftShift, KeyCode.Tab);
+        Assert.Same(code.inputFields[3].gameObject, EventSystem.current.currentSelectedGameObject);
+        code.inputFields[0].ActivateInputField();
+        Kit.Frames(1);
+        Keys(KeyCode.LeftShift, KeyCode.Tab);
+        Assert.Same(code.inputFields[0].gameObject, EventSystem.current.currentSelectedGameObject);
 
         code.activateButton.onClick.Invoke();
         Assert.Equal("#NetworkConnectionError#", a.statusText.text);

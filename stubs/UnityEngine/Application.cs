@@ -65,9 +65,10 @@ namespace UnityEngine {
 
   public static class Input {
     public static Vector3 mousePosition => EngineHost.MousePosition;
-    /// <summary>No keyboard here: no key is ever pressed.</summary>
-    public static bool GetKey(KeyCode key) => false;
-    public static bool GetKeyDown(KeyCode key) => false;
+    /// <summary>Keys the host holds through EngineHost.SetKey.</summary>
+    public static bool GetKey(KeyCode key) => EngineHost.keysHeld.Contains(key);
+    /// <summary>True in the frame after a key was pressed.</summary>
+    public static bool GetKeyDown(KeyCode key) => EngineHost.keysDown.Contains(key);
   }
 
   public enum KeyCode {

@@ -23,6 +23,8 @@ namespace UnityEngine {
     internal static bool inStep;
     internal static int frame;
     internal static double time;
+    internal static readonly HashSet<KeyCode> keysHeld = new HashSet<KeyCode>();
+    internal static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
     static readonly ConcurrentDictionary<(Type, string, int), MethodInfo> methods = new ConcurrentDictionary<(Type, string, int), MethodInfo>();
 
     /// <summary>The last scene SceneManager.LoadScene asked for (null if none).</summary>
@@ -32,6 +34,12 @@ namespace UnityEngine {
     public static bool QuitCalled { get; internal set; }
     /// <summary>What Input.mousePosition returns (screen pixels).</summary>
     public static Vector3 MousePosition { get; set; }
+
+    /// <summary>Presses or releases a key. A press shows in Input.GetKeyDown until the end of the next Step.</summary>
+    public static void SetKey(KeyCode key, bool pressed) {
+      if (!pressed) keysHeld.Remove(key);
+      else if (keysHeld.Add(key)) keysDown.Add(key);
+    }
 
     /// <summary>The program's start: calls every [RuntimeInitializeOnLoadMethod] method of the game's assembly.</summary>
     public static void RunRuntimeInitializeMethods(Assembly game) {
@@ -61,6 +69,7 @@ namespace UnityEngine {
           if (c.live && c.started) Call(c, "LateUpdate", 0, null);
       } finally {
         inStep = false;
+        keysDown.Clear();
       }
       while (pendingDestroys.Count > 0) {
         var o = pendingDestroys[0];
@@ -82,6 +91,8 @@ namespace UnityEngine {
       RequestedScene = OpenedURL = null;
       QuitCalled = false;
       MousePosition = Vector3.zero;
+      keysHeld.Clear();
+      keysDown.Clear();
     }
 
     /// <summary>Calls the named instance method (any access, base types too) with 0 or 1 argument; false if none.</summary>
