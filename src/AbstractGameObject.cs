@@ -35,7 +35,9 @@ public class AbstractGameObject : MonoBehaviour {
   private Vector3 setupScale;
 
   protected virtual void Awake () {
-    inputController = gameObject.GetComponent<ObjectInputController>() ?? gameObject.AddComponent<ObjectInputController>();
+    inputController = gameObject.GetComponent<ObjectInputController>();
+    if (inputController == null)
+      inputController = gameObject.AddComponent<ObjectInputController>();
     focusable = gameObject.GetComponent<Focusable>();
     collider2D = gameObject.GetComponent<Collider2D>();
     setupTag = gameObject.tag;

@@ -14,7 +14,9 @@ public class CleaningContainerGameObject : MonoBehaviour
     private void Awake()
     {
         // Reuses an existing SpineController rather than adding another.
-        spineController = gameObject.GetComponent<SpineController>() ?? gameObject.AddComponent<SpineController>();
+        spineController = gameObject.GetComponent<SpineController>();
+        if (spineController == null)
+            spineController = gameObject.AddComponent<SpineController>();
     }
 
     public void TurnOff()

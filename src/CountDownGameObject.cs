@@ -17,7 +17,9 @@ public class CountDownGameObject : MonoBehaviour
     #region UNITY_CALLBACKS
     void Awake()
     {
-        spineController = gameObject.GetComponent<SpineController>() ?? gameObject.AddComponent<SpineController>();
+        spineController = gameObject.GetComponent<SpineController>();
+        if (spineController == null)
+            spineController = gameObject.AddComponent<SpineController>();
         GameController.GetInstance().onPauseEvent.AddListener(() =>
         {
             spineController.SetAnimationTimeScale(0f);

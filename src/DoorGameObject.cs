@@ -13,7 +13,9 @@ public class DoorGameObject : MonoBehaviour
     #region UNITY_CALLBACKS
     private void Awake()
     {
-        spineController = gameObject.GetComponent<SpineController>() ?? gameObject.AddComponent<SpineController>();
+        spineController = gameObject.GetComponent<SpineController>();
+        if (spineController == null)
+            spineController = gameObject.AddComponent<SpineController>();
     }
 
     /// <summary>

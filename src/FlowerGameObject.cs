@@ -12,7 +12,9 @@ public class FlowerGameObject : MonoBehaviour {
     private void Awake()
     {
         // Reuses an existing SpineController instead of adding a second one.
-        spineController = gameObject.GetComponent<SpineController>() ?? gameObject.AddComponent<SpineController>();
+        spineController = gameObject.GetComponent<SpineController>();
+        if (spineController == null)
+            spineController = gameObject.AddComponent<SpineController>();
     }
 
     private void OnEnable()

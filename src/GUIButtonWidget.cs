@@ -18,7 +18,9 @@ public class GUIButtonWidget : GUIWidget
     {
         inputController = gameObject.GetComponent<ObjectInputController>();
         // Reuses a SpineController already on the object, or adds one.
-        spineController = gameObject.GetComponent<SpineController>() ?? gameObject.AddComponent<SpineController>();
+        spineController = gameObject.GetComponent<SpineController>();
+        if (spineController == null)
+            spineController = gameObject.AddComponent<SpineController>();
     }
 
     protected virtual void OnEnable()

@@ -21,7 +21,9 @@ public class LemurGameObject : AbstractGameObject {
 
 	protected override void Awake () {
 		base.Awake ();
-		spineController = gameObject.GetComponent<SpineController>() ?? gameObject.AddComponent<SpineController>();
+		spineController = gameObject.GetComponent<SpineController>();
+		if (spineController == null)
+			spineController = gameObject.AddComponent<SpineController>();
 		// Setup reruns whenever the spine controller resets, returning the lemur to its hidden
 		// state.
 		spineController.onResetEvent.AddListener(Setup);

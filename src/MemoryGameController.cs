@@ -43,8 +43,8 @@ public class MemoryGameController : FiniteGameController {
 		// The folder needs at least cols*rows/2 sprites or GetRange throws.
 		List<Sprite> images = new List<Sprite>(Resources.LoadAll<Sprite>(cardImageFolders[currentCardImageFolderIndex]));
 		images.Shuffle();
-		// Integer division: a 3 by 3 board takes 4 images, makes 8 cards, and the ninth card reads
-		// past the list and throws; cols*rows is meant to be even.
+		// Integer division: a 3 by 3 board takes 4 images and makes 8 cards, so its last place stays
+		// empty.
 		images = images.GetRange(0, cols*rows/2);
 		// Each image is added twice, so every card has exactly one partner.
 		images.AddRange(images);
@@ -62,6 +62,7 @@ public class MemoryGameController : FiniteGameController {
 
 		for (int col = 0; col < cols; col++) {
 			for (int row = 0; row < rows; row++) {
+				if (cards.Count == images.Count) break;
 				MemoryCard card = cardPooling.GetObject().GetComponent<MemoryCard>();
 				card.gameObject.transform.localPosition = new Vector3(x + col*(cardSize+gap), y + row*(cardSize+gap), 0);
 				// Card art is taken to be 5 units wide, so this scale makes a card cardSize wide.

@@ -13,7 +13,9 @@ public class NeonGameObject : MonoBehaviour {
     protected List<Skin> skins;
 
     void Awake () {
-        spineController = gameObject.GetComponent<SpineController>() ?? gameObject.AddComponent<SpineController>();
+        spineController = gameObject.GetComponent<SpineController>();
+        if (spineController == null)
+            spineController = gameObject.AddComponent<SpineController>();
         skins = spineController.GetSkins(true);
         // Throws in Show if the skeleton has no skins, since skins[0] is read.
         skins.Shuffle();

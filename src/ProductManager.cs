@@ -122,7 +122,7 @@ public class ProductManager
             {
                 return null;
             }
-            if (webRequestResource.responseCode != 200 && !webRequestResource.GetResponseHeader("Content-Type").StartsWith("text/xml"))
+            if (webRequestResource.responseCode != 200)
             {
                 return null;
             }

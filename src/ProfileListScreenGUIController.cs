@@ -42,7 +42,7 @@ public class ProfileListScreenGUIController : MonoBehaviour
         });
 
         selectProfileScreen.viewProfileJournalButton.OnChange.AddListener(ShowProfileJournalScreen);
-        profileJournalScreen.OnCancel.AddListener(() => selectProfileScreen.Show());
+        profileJournalScreen.OnCancel.AddListener(() => { profileJournalScreen.Hide(); selectProfileScreen.Show(); });
 
 
         selectProfileScreen.changeLanguageButton.OnChange.AddListener(delegate ()

@@ -183,8 +183,8 @@ public abstract class SQLEntityRepository<EntityClass> : EntityRepository<Entity
   }
 
   /// <summary>
-  /// Plain concatenation with no separators, so different values like "1"+"23" and "12"+"3" give
-  /// the same hash and an edit can go unnoticed.
+  /// Concatenates the fields as "[name, value]" pairs, so the field boundaries are kept: "1"+"23"
+  /// and "12"+"3" give different hashes.
   /// </summary>
   protected String GetEntityHash (EntityClass entity) {
     String hash = String.Empty;

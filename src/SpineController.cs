@@ -170,7 +170,7 @@ public class SpineController : MonoBehaviour
     {
         List<Skin> skins = GetSkins(true);
 
-        if (skins.Count > 1)
+        if (skins.Count > 0)
         {
             SetSkin(skins[UnityEngine.Random.Range(0, skins.Count)]);
         }

@@ -28,7 +28,9 @@ public class SpineGameObject : AbstractGameObject {
 
   protected override void Awake () {
     base.Awake();
-    spineController = gameObject.GetComponent<SpineController>() ?? gameObject.AddComponent<SpineController>();
+    spineController = gameObject.GetComponent<SpineController>();
+    if (spineController == null)
+      spineController = gameObject.AddComponent<SpineController>();
     spineController.onFinishEvent.AddListener(OnFinish);
     spineController.onResetEvent.AddListener(Setup);
   }

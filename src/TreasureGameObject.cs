@@ -16,7 +16,9 @@ public class TreasureGameObject : MonoBehaviour
     #region UNITY_CALLBACKS
     private void Awake()
     {
-        spineController = gameObject.GetComponent<SpineController>() ?? gameObject.AddComponent<SpineController>();
+        spineController = gameObject.GetComponent<SpineController>();
+        if (spineController == null)
+            spineController = gameObject.AddComponent<SpineController>();
     }
 
     public void OnDisable()

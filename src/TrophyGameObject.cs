@@ -8,7 +8,9 @@ public class TrophyGameObject : MonoBehaviour {
     {
         // Reuses an existing SpineController so a second component is never stacked on the same
         // object.
-        spineController = gameObject.GetComponent<SpineController>() ?? gameObject.AddComponent<SpineController>();
+        spineController = gameObject.GetComponent<SpineController>();
+        if (spineController == null)
+            spineController = gameObject.AddComponent<SpineController>();
     }
 
     /**

@@ -165,6 +165,7 @@ public class ActivationTests
         Environment.SetEnvironmentVariable("http_proxy", null);
         typeof(ProductManager).GetField("productUpdateInfo", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
         Assert.Null(ProductManager.GetProductUpdateInfo());
+        Assert.Null(WithServer<ProductUpdateInfo>(null, null, ProductManager.GetProductUpdateInfo));
         ProductUpdateInfo info = WithServer("1.2.3", "http://u.example/new", ProductManager.GetProductUpdateInfo);
         Assert.Equal("http://u.example/new", info.GetUpdateURL());
         Assert.True(info.IsNewerThan(ProductManager.VERSION));

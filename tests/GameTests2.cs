@@ -47,8 +47,9 @@ public class GameTests2
         MemoryCard pattern = Kit.Widget<MemoryCard>(null);
         pattern.gameObject.AddComponent<SpriteRenderer>();
         pattern.gameObject.AddComponent<Focusable>();
-        c.cardPooling = Kit.Pool(g.root, pattern, 4);
+        c.cardPooling = Kit.Pool(g.root, pattern, 9);
         c.cardImageFolders.Add("Graphics/Memory/Cards");
+        c.cardImageFolders.Add("Graphics/Avatars");
         c.increaseScoreOnObjectActivation = false;
         Kit.Run(g.root);
         List<MemoryCard> cards = c.objects.Select(o => o.GetComponent<MemoryCard>()).ToList();
@@ -68,6 +69,12 @@ public class GameTests2
         Assert.All(cards, x => Assert.Equal("Finish", x.tag));
         Kit.Frames(15);
         Assert.True(Kit.RepeatShown(g));
+
+        // The default 3 by 3 board holds four pairs and leaves its last place empty.
+        Kit.Set(d, "cardCols", new GameDifficultyDesc.IntRange(3, 3));
+        Kit.Set(d, "cardRows", new GameDifficultyDesc.IntRange(3, 3));
+        Kit.Press(g.hud.repeatButton);
+        Assert.Equal(8, c.objects.Count);
     }
 
     [Fact]

@@ -91,6 +91,12 @@ public class ScreenTests
         j.filterMonth.SetIndex(0);
         j.filterGame.SetValue("Balloons");
         Assert.Equal(new[] { today, playRow }, Table(m));
+
+        // Cancel goes back to the selection, also where the journal does not hide by itself.
+        j.autoHide = false;
+        Kit.Press(j.cancelButton);
+        Assert.False(j.gameObject.activeSelf);
+        Assert.True(m.select.gameObject.activeSelf);
     }
 
     [Fact]

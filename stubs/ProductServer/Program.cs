@@ -1,6 +1,6 @@
 // Stand-in for the vendor's product server: a tiny HTTP/1.x server on 127.0.0.1, reached as a proxy
-// (http_proxy). It answers the update query from its arguments and refuses every activation: it never
-// hands out a licence.
+// (http_proxy). It answers the update query from its arguments (an error document without a version) and
+// refuses every activation: it never hands out a licence.
 using System;
 using System.IO;
 using System.Net;
@@ -69,6 +69,7 @@ namespace ProductServer {
         }
       }
       if (path == "/productAPI/game-suite") {
+        if (version == null) return new[] { "404 Not Found", "text/xml; charset=utf-8", "<error><desc>No such product.</desc></error>" };
         return new[] { "200 OK", "text/xml; charset=utf-8", "<product><currentVersion>" + SecurityElement.Escape(version) +
           "</currentVersion><updateURL>" + SecurityElement.Escape(url) + "</updateURL></product>" };
       }
