@@ -34,7 +34,7 @@ public class AstronautGameObject : MonoBehaviour
 			blink -= Time.deltaTime;
 		}
         // The red channel stays 1 either way; green and blue drop to 0.25 to tint the flash red.
-        spineController.SetColor(blinkState ? 1 : 1, blinkState ? 0.25f : 1, blinkState ? 0.25f : 1, 1);
+        spineController.SetColor(1, blinkState ? 0.25f : 1, blinkState ? 0.25f : 1, 1);
     }
     
     // on trigger

@@ -86,6 +86,6 @@ public class GameJournalRecord : Entity {
   /// is also zero.
   /// </summary>
   public float GetPointsPerMinute() {
-    return ((float) GetScore()) / (((float) GetDuration()) / 60f);
+    return GetScore() / (GetDuration() / 60f);
   }
 }

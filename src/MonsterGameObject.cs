@@ -12,7 +12,7 @@ public class MonsterGameObject : SpineGameObject {
 	protected override void Setup () {
 		base.Setup();
 		
-		Vector2 position = default (Vector2);
+		Vector2 position;
 
 		do {
 			// Each axis is -1 or 1 (see Sign of 0), giving four corners; the loop retries until it

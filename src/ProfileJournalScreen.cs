@@ -76,7 +76,7 @@ public class ProfileJournalScreen : GUIWindowWidget
         filterGame.options.Add(new GUITextOptionValue("#All#", string.Empty));
         
         foreach (Game game in GameRepository.GetInstance().FindAll()) {
-            filterGame.options.Add(new GUITextOptionValue(game.GetTitle(), game.GetId().ToString()));
+            filterGame.options.Add(new GUITextOptionValue(game.GetTitle(), game.GetId()));
         }
 
         // The index is set before sorting. Because "#All#" may not sort first, the selected index
@@ -116,7 +116,7 @@ public class ProfileJournalScreen : GUIWindowWidget
                 continue;
 
             if (filterGame.GetSelectedValue() != string.Empty &&
-                !filterGame.GetSelectedValue().Equals(gameJournalRecord.GetGame().GetId().ToString()))
+                !filterGame.GetSelectedValue().Equals(gameJournalRecord.GetGame().GetId()))
                 continue;
 
             // There is no All option for month. If no months exist, the comparison depends on what

@@ -54,12 +54,12 @@ public class SpineController : MonoBehaviour
 
         if (e.Data.Name == "PlaySound")
         {
-            SoundController.GetInstance().PlayGameObjectSound(gameObject, e.String, e.Int == 1 ? true : false);
+            SoundController.GetInstance().PlayGameObjectSound(gameObject, e.String, e.Int == 1);
         }
 
         if (e.Data.Name == "SetAnimation")
         {
-            SetAnimation(e.String, e.Int == 1 ? true : false);
+            SetAnimation(e.String, e.Int == 1);
         }
 
         if (e.Data.Name == "Activate") 
