@@ -65,8 +65,7 @@ public class PuzzlesGameStage : GameStage
         Invoke("PrepareScene", 1.5f);
     }
 
-    public override void
-        Hide()
+    public override void Hide()
     {
         base.Hide();
 

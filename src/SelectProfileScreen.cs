@@ -153,7 +153,7 @@ public class SelectProfileScreen : GUIWindowWidget
     private void OnSelectionChanged()
     {
         // Null means no selection. The create thumbnail's value is an empty string.
-        bool isSelectionPresent = profileToggleGroup.GetSelectedValue() != null; ;
+        bool isSelectionPresent = profileToggleGroup.GetSelectedValue() != null;
         bool isCreateThumbSelected = profileToggleGroup.GetSelectedValue() ==  string.Empty;
 
         selectProfileButton.gameObject.SetActive(isSelectionPresent && !isCreateThumbSelected);
