@@ -11,7 +11,7 @@ public class CreditsScreen : GUIWindowWidget
     void Start()
     {
         deviceUUIDText.text = "UDID: " + ProductManager.GetDeviceUUID();
-        versionText.text = "Version: 1.1.0";
+        versionText.text = "Version: " + ProductManager.VERSION;
     }
 
     /// <summary>
