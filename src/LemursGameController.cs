@@ -20,7 +20,7 @@ public class LemursGameController : GameController {
 
 	private void PopUpRandomLemur () {
 		// Picks only hidden lemurs; the maximum is meant to stay below the lemur count.
-		LemurGameObject lemur = lemurs.FindRandom(lemur2 => !lemur2.IsShown());
+		LemurGameObject lemur = lemurs.FindRandom(candidate => !candidate.IsShown());
 		lemur.PopUp();
 	}
 

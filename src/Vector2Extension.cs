@@ -9,11 +9,11 @@ public static class Vector2Extension
 
     public static float Angle(this Vector2 v)
     {
-        float dotp = Vector2.Angle(Vector2.right, v.normalized);
+        float angle = Vector2.Angle(Vector2.right, v.normalized);
         if ((Vector3.Cross(Vector2.right, v).z < 0)) 
         {
-            dotp *= -1;
+            angle *= -1;
         }
-        return dotp;
+        return angle;
     }
 }
