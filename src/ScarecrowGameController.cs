@@ -12,7 +12,7 @@ public class ScarecrowGameController : InfiniteGameController
     }
     #endregion
 
-    #region STAGED_GAME_CONTROLLER
+    #region INFINITE_GAME_CONTROLLER
     public new ScarecrowGameDifficultyDesc GetDifficulty()
     {
         return GameDifficultyController.GetInstance().GetDifficulty() as ScarecrowGameDifficultyDesc;

@@ -12,7 +12,7 @@ public class StarsGameController : FiniteGameController
     }
     #endregion
 
-    #region STAGED_GAME_CONTROLLER
+    #region GAME_CONTROLLER
     public new StarsGameDifficultyDesc GetDifficulty()
     {
         return GameDifficultyController.GetInstance().GetDifficulty() as StarsGameDifficultyDesc;

@@ -12,7 +12,7 @@ public class SurpriseEggGameController : FiniteGameController
     }
     #endregion
 
-    #region STAGED_GAME_CONTROLLER
+    #region GAME_CONTROLLER
     public new SurpriseEggGameDifficultyDesc GetDifficulty()
     {
         return GameDifficultyController.GetInstance().GetDifficulty() as SurpriseEggGameDifficultyDesc;
