@@ -4,7 +4,7 @@ using Spine.Unity;
 using UnityEngine;
 using Xunit;
 
-public class GameTests2
+public partial class GameTests
 {
     [Fact]
     public void Lemurs_PoppedUpLemurScoresUntilItHidesAgain()

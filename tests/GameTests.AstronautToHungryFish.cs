@@ -4,7 +4,7 @@ using Spine.Unity;
 using UnityEngine;
 using Xunit;
 
-public class GameTests1
+public partial class GameTests
 {
     /// <summary>Waits past the longest creation delay; exactly one object is out.</summary>
     static GameObject Spawned(PoolingMixer m)
